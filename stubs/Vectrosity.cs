@@ -1,0 +1,2 @@
+// Empty stand-in for Vectrosity: SpaceshipController imports it and calls nothing from it.
+namespace Vectrosity { }
