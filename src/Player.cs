@@ -13,7 +13,7 @@ public class Player : MonoBehaviour {
 	public GUIStyle playerGUIStyle;
 	public GUIStyle playerShootBtnStyle;
 	public GUIStyle playerJumpBtnStyle;
-	private Transform originalTransform;
+	private Vector3 originalPosition;
 
 	//live elements
 	public Texture2D live_0;
@@ -64,9 +64,8 @@ public class Player : MonoBehaviour {
 	private int autoShooterElapseSeconds;
 
 	void Start () {
-		// This stores the Transform reference, not a copy, so originalTransform.position always
-		// tracks the ship's current position.
-		originalTransform = this.transform;
+		// Keeps the start position, read back when a fast obstacle crashes the ship.
+		originalPosition = this.transform.position;
 
 		Globals.sessionLives = Globals.defaultLives;
 
@@ -154,8 +153,8 @@ public class Player : MonoBehaviour {
 				Globals.gameStatus = Globals.GameStatus.Crashing;
 				Globals.sessionLives = 0;
 
-				// Both sides read the live transform, so the y position stays unchanged.
-				this.transform.position = new Vector3(this.transform.position.x, originalTransform.position.y, this.transform.position.z);
+				// Puts the ship back at its start height.
+				this.transform.position = new Vector3(this.transform.position.x, originalPosition.y, this.transform.position.z);
 			}
 		}
 		// Runs for every collision, not only obstacles; decrementLifes filters by name and tag

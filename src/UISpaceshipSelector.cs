@@ -127,15 +127,13 @@ public class UISpaceshipSelector : MonoBehaviour {
 
 		if(currentProjector == 0) {
 
-			// Index 1 maps to Protecter and 2 to Bomber, the reverse of the names shown in
-			// spaceshipNames.
 			Globals.selectedSpaceship = Globals.SpaceShips.Submachiner;
 		} else if(currentProjector == 1) {
 
-			Globals.selectedSpaceship = Globals.SpaceShips.Protecter;
+			Globals.selectedSpaceship = Globals.SpaceShips.Bomber;
 		} else if(currentProjector == 2) {
 
-			Globals.selectedSpaceship = Globals.SpaceShips.Bomber;
+			Globals.selectedSpaceship = Globals.SpaceShips.Protecter;
 		}
 	}
 

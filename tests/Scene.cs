@@ -14,6 +14,7 @@ public abstract class Scene {
 		Globals.autoShoot = Globals.isShiftDirectionChanging = Globals.createNewRoadNotification = false;
 		Globals.selectedCameraView = Globals.CameraViews.Normal;
 		Input.acceleration = Vector3.zero;
+		Globals.accelerometerForwardSpeed = 0;
 	}
 
 	protected static string Run(params string[] lines) {
