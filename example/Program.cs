@@ -208,11 +208,11 @@ public static class Host {
 			Console.WriteLine("projectors " + selector.projector1.enabled + " " + selector.projector2.enabled + " " + selector.projector3.enabled
 				+ ", loader shown " + selector.loader.activeSelf + ", ship " + Globals.selectedSpaceship);
 		} else {
-			Console.WriteLine("ship " + (GameObject.scene.Contains(ship) ? "at " + ship.transform.position + ", velocity " + ship.rigidbody.velocity : "removed")
-				+ ", camera at " + Camera.main.transform.position + ", lives " + Globals.sessionLives
+			Console.WriteLine("ship " + (GameObject.scene.Contains(ship) ? "at " + ship.transform.position + ", turned " + ship.transform.eulerAngles + ", velocity " + ship.rigidbody.velocity : "removed")
+				+ ", camera at " + Camera.main.transform.position + ", turned " + Camera.main.transform.eulerAngles + ", lives " + Globals.sessionLives
 				+ ", bullets " + GameObject.scene.Count(o => o.name == "SpaceshipBullet(Clone)"));
 			Console.WriteLine("auto-fire " + Globals.autoShoot + ", shift pending " + Globals.isShiftDirectionChanging + ", new road " + Globals.createNewRoadNotification
-				+ ", message " + (Globals.showMessagesWindow ? Globals.gameMessage : "none"));
+				+ ", message " + (Globals.showMessagesWindow ? Globals.gameMessage : "none") + ", forward speed " + Globals.accelerometerForwardSpeed + ", speed " + Globals.speed);
 		}
 		Console.WriteLine("drew: " + string.Join(", ", GUI.drawn));
 	}
