@@ -28,4 +28,20 @@ public class SelectionTests : Scene {
 		Assert.Contains("level 3", Run("run 30"));
 		Assert.Equal("play", Host.sceneName);
 	}
+
+	[Fact]
+	public void ArrowButtonReselectsFromTheLastHit() {
+		Run("click 400 300");
+		Host.selector.projector2.enabled = false;
+		Assert.Contains("sound SelectSound", Run("click 760 90"));
+		Assert.True(Host.selector.projector2.enabled);
+		Assert.Contains("window The Bomber", GUI.drawn);
+	}
+
+	[Fact]
+	public void MenuLoadsSceneZeroAfterTheSound() {
+		Assert.DoesNotContain("level", Run("click 100 400"));
+		Assert.True(Host.selector.loader.activeSelf);
+		Assert.Contains("level 0", Run("run 30"));
+	}
 }
