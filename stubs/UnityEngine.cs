@@ -168,7 +168,7 @@ namespace UnityEngine {
 
 	// An animation plays for one second; playing it again meanwhile does not restart it.
 	public class Animation : Component {
-		public string playing;
+		string playing;
 		float until;
 
 		public void Play(string animation) {
@@ -284,12 +284,13 @@ namespace UnityEngine {
 		public static Camera main;
 
 		public Ray ScreenPointToRay(Vector3 position) {
-			return new Ray { origin = transform.position + position, direction = Vector3.forward };
+			return new Ray { origin = transform.position + position };
 		}
 	}
 
+	// Looks along +z.
 	public struct Ray {
-		public Vector3 origin, direction;
+		public Vector3 origin;
 	}
 
 	public struct RaycastHit {
