@@ -153,9 +153,13 @@ public static class Host {
 			return;
 		}
 		if (speed != 0) other.rigidbody.velocity = Vector3.back * speed;
-		bool collision = message.StartsWith("OnCollision");
-		Try(() => ship.SendMessage(message, collision ? new Collision { gameObject = other, collider = other.GetComponent<Collider>() } : other.GetComponent<Collider>()));
-		Try(() => other.SendMessage(message, collision ? new Collision { gameObject = ship, collider = ship.GetComponent<Collider>() } : ship.GetComponent<Collider>()));
+		// A collision hands on the other side's object and collider, a trigger its collider.
+		object Of(GameObject side) {
+			Collider collider = side.GetComponent<Collider>();
+			return message.StartsWith("OnCollision") ? new Collision { gameObject = side, collider = collider } : collider;
+		}
+		Try(() => ship.SendMessage(message, Of(other)));
+		Try(() => other.SendMessage(message, Of(ship)));
 	}
 
 	static void Press(KeyCode key, Vector3? click = null) {
