@@ -16,11 +16,7 @@ namespace UnityEngine {
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
 			GameObject source = (GameObject)original;
 			GameObject copy = new GameObject(source.name + "(Clone)") { tag = source.tag, activeSelf = source.activeSelf };
-			copy.components.Clear();
-			foreach (Component component in source.components) {
-				Component clone = component.CloneFor(copy);
-				copy.components.Add(clone);
-			}
+			copy.components = source.components.Select(component => component.CloneFor(copy)).ToList();
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
 			return copy;
