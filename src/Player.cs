@@ -87,10 +87,13 @@ public class Player : MonoBehaviour {
 
 		addSparkWhenLimitsAreHit();
 
-		// Counts whole seconds of auto-fire; when the count reaches
+		// Counts whole seconds of auto-fire, held at zero while it is off; when the count reaches
 		// Globals.autoShootForMaxSeconds, auto-fire turns off and all three trackers reset to
 		// zero.
-		if (Time.time  - trackAutoShootTime >= 1) {
+		if (!Globals.autoShoot) {
+			trackAutoShootTime = Time.time;
+			autoShooterElapseSeconds = 0;
+		} else if (Time.time  - trackAutoShootTime >= 1) {
 			autoShooterElapseSeconds++;
 			trackAutoShootTime = Time.time;
 

@@ -35,6 +35,8 @@ public class SpaceshipController : MonoBehaviour {
 	public float cameraOffsetZ = 20.0f;
 
 	public bool enableEngineOnEffect;
+	// A Space press read in Update, kept for the next physics step.
+	private bool shootPressed;
 
 	void Start()
 	{
@@ -43,6 +45,9 @@ public class SpaceshipController : MonoBehaviour {
 
 	void Update () {
 		setupCamera();
+		if(Input.GetKeyDown(KeyCode.Space) && Globals.gameStatus != Globals.GameStatus.Pause) {
+			shootPressed = true;
+		}
 	}
 
 	/// <summary>
@@ -92,13 +97,12 @@ public class SpaceshipController : MonoBehaviour {
 				dir.z = speed * zAxisValue;
 				
 				if(limitsImposed) {
-					// Thrust boost tiers: 40–65 ×2, 66–80 ×5, 81 and up ×6; values between 65 and
-					// 66 or 80 and 81 are left unboosted.
+					// Thrust boost tiers: 40–65 ×2, above 65 up to 80 ×5, above 80 ×6.
 					if(dir.z >= 40 && dir.z <= 65) {
 						dir.z *=2;
-					} else if (dir.z >= 66 && dir.z <= 80) {
+					} else if (dir.z > 65 && dir.z <= 80) {
 						dir.z *=5;
-					} else if(dir.z >= 81) {
+					} else if(dir.z > 80) {
 						dir.z *=6;
 					} 
 				}
@@ -154,7 +158,8 @@ public class SpaceshipController : MonoBehaviour {
 					backwardAcceleratedSpeed = minAcceleratedSpeed;
 				}
 
-				if(Input.GetKeyDown(KeyCode.Space)) {
+				if(shootPressed) {
+					shootPressed = false;
 					// Shooting goes through SendMessage to the object named "Spaceship_player", so
 					// that name must not change.
 					GameObject.Find("Spaceship_player").SendMessage("ShootBullet");

@@ -79,8 +79,8 @@ public class UISpaceshipSelector : MonoBehaviour {
 				StartCoroutine(playSoundAndLoadScene(3));
 			}
 
-			if (GUI.Button (new Rect (Screen.width - 64, 64, 64, 64), ">")) {
-				// Uses the last raycast hit; before any click, hit.collider is null.
+			if (GUI.Button (new Rect (Screen.width - 64, 64, 64, 64), ">") && hit.collider != null) {
+				// Uses the last raycast hit; before any hit it does nothing.
 				switch (hit.collider.name) {
 					case "SpaceShip_1_Base":
 						selectProjector (0);
@@ -140,7 +140,7 @@ public class UISpaceshipSelector : MonoBehaviour {
 	void ShipSelecter () {
 		ray = Camera.main.ScreenPointToRay (Input.mousePosition);
 
-		if (Input.GetKey (KeyCode.Mouse0) && Physics.Raycast (ray, out hit)) {
+		if (Input.GetKeyDown (KeyCode.Mouse0) && Physics.Raycast (ray, out hit)) {
 			Debug.Log (hit.collider.name);
 			switch (hit.collider.name) {
 				case "SpaceShip_1_Base":

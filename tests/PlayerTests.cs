@@ -38,7 +38,7 @@ public class PlayerTests : Scene {
 
 	[Fact]
 	public void SpaceKeyShoots() {
-		Assert.Contains("sound ShootSound", Run("press Space"));
+		Assert.Contains("sound ShootSound", Run("press Space", "run 1"));
 		Assert.Equal(1, Bullets());
 	}
 
@@ -62,9 +62,12 @@ public class PlayerTests : Scene {
 	[Fact]
 	public void AutoFireShootsEachShootFrequencyUntilTheMaximumCount() {
 		Globals.autoShootForMaxSeconds = 2;
-		Run("autofire", "run 25");
+		Run("run 130", "autofire", "run 25");
 		Assert.InRange(Bullets(), 4, 6);
-		Run("run 120");
+		// Switched on partway through play, it still runs the full count.
+		Run("run 70");
+		Assert.True(Globals.autoShoot);
+		Run("run 50");
 		Assert.False(Globals.autoShoot);
 	}
 

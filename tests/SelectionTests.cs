@@ -31,6 +31,7 @@ public class SelectionTests : Scene {
 
 	[Fact]
 	public void ArrowButtonReselectsFromTheLastHit() {
+		Assert.DoesNotContain("exception", Run("click 760 90"));
 		Run("click 400 300");
 		Host.selector.projector2.enabled = false;
 		Assert.Contains("sound SelectSound", Run("click 760 90"));
