@@ -304,7 +304,7 @@ public class Player : MonoBehaviour {
 			forwardImpulseValue = 1000;
 		}
 
-		bullet.rigidbody.AddForce(Vector3.forward * (forwardImpulseValue));
+		bullet.rigidbody.AddForce(Vector3.forward * forwardImpulseValue);
 		// Each bullet is removed after two seconds whether or not it hits anything.
 		Destroy(bullet, 2);
 

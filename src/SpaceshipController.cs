@@ -92,8 +92,7 @@ public class SpaceshipController : MonoBehaviour {
 				// 9.
 				dir.x = accel.x*handling * handlingMultiplier; dir.x *= handlingMultiplier;
 				Globals.accelDirection = dir;
-				float YAxis = 2.0f;
-				float zAxisValue = accel.z * -1 * YAxis;
+				float zAxisValue = accel.z * -2.0f;
 				dir.z = speed * zAxisValue;
 				
 				if(limitsImposed) {
